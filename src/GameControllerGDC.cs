@@ -12,6 +12,8 @@ public class GameControllerGDC : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		LeanTween.addListener(gameObject, (int)EventTypes.COIN, CaptureCoin);
+
 		// These loops only count objects; both "Coin" and "SequenceCoin" tagged objects add to
 		// numCoins.
 		GameObject[] planets = GameObject.FindGameObjectsWithTag("Planet");
@@ -31,7 +33,7 @@ public class GameControllerGDC : MonoBehaviour {
 		
 	}
 	
-	public void CaptureCoin() {
+	public void CaptureCoin(LTEvent e) {
 		coinsCaptured++;
 		
 		// Because the test is >=, every capture past the total sends event 8 again, and with zero

@@ -94,6 +94,7 @@ public class PlayerControllerGDC : MonoBehaviour {
 
 				// Player no longer orbiting a planet.
 				onPlanet = false;
+				GameState.Instance.onPlanet = false;
 
 				// Re-enable gravity for the player
 				this.rigidbody.useGravity = true;
@@ -264,6 +265,11 @@ public class PlayerControllerGDC : MonoBehaviour {
 			newPos.y = yMin;
 		}
 
+		if(newPos.x != this.gameObject.transform.position.x || newPos.y != this.gameObject.transform.position.y)
+		{
+			LeanTween.dispatchEvent((int)EventTypes.SCREENWRAP);
+		}
+
 		this.gameObject.transform.position = newPos;
 
 		// Push wins if both flags are set. Both share gravityField, so the field entered last is
@@ -370,6 +376,7 @@ public class PlayerControllerGDC : MonoBehaviour {
 			siblingCollider.enabled = false;
 			StartCoroutine(EnableCollider(siblingCollider, 0.5f));
 			this.gameObject.transform.position = teleportPosition + reflectedDirection;
+			LeanTween.dispatchEvent((int)EventTypes.ZOOM);
 		}
 
 		else if(onPlanet == false)
@@ -378,6 +385,7 @@ public class PlayerControllerGDC : MonoBehaviour {
 			if(other.tag == "BluePlanet" || other.tag == "PurplePlanet")
 			{
 				onPlanet = true;
+				GameState.Instance.onPlanet = true;
 
 				// Landing after the last allowed jump ends the game.
 				if(counterMessageController.limitedJumps > 0)
@@ -433,6 +441,8 @@ public class PlayerControllerGDC : MonoBehaviour {
 
 				// To make the player move along with the planet, we need to parent the player object to the planet.
 				this.gameObject.transform.parent = other.transform;
+
+				LeanTween.dispatchEvent((int)EventTypes.JUMP);
 			}
 		}
 	}
