@@ -9,6 +9,8 @@ namespace UnityEngine
 
 		internal override bool alive { get { return !destroyed && gameObject.alive; } }
 
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+
 		public Transform transform { get { return gameObject.transform; } }
 
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }

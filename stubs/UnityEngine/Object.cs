@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; }
+		public virtual string name { get; set; }
 
 		internal bool destroyed;
 
