@@ -272,5 +272,10 @@ public class LevelTests : GameTest
 		GameState.Instance.SetLevelComplete(true, 1, 1, 2);
 		AchievementManager.Instance.CheckPhasesComplete();
 		Assert.Equal(new[] { "PHASE_1" }, PlayGameServices.unlocked);
+
+		// The landing count starts over with each level.
+		Level();
+		Send(EventTypes.COIN);
+		Assert.Contains("ONE_JUMP", PlayGameServices.unlocked);
 	}
 }
