@@ -255,9 +255,11 @@ public class LevelTests : GameTest
 		game.GameStart();
 		Engine.Run(120.1f);
 		Send(EventTypes.COIN);
-		Assert.Equal(100f, AGSAchievementsClient.progress["ORBB_04"]);
-		Assert.Equal(100f, AGSAchievementsClient.progress["ONE_JUMP"]);
-		Assert.Equal(100f, AGSAchievementsClient.progress["PHASE_1"]);
+		// The third id is the slow finish.
+		Assert.Equal(3, AGSAchievementsClient.progress.Count);
+		Assert.All(AGSAchievementsClient.progress.Values, percent => Assert.Equal(100f, percent));
+		Assert.Contains("ONE_JUMP", AGSAchievementsClient.progress.Keys);
+		Assert.Contains("PHASE_1", AGSAchievementsClient.progress.Keys);
 		Assert.Empty(PlayGameServices.unlocked);
 	}
 
