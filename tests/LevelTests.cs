@@ -264,6 +264,17 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void OtherBuildsReportTheSlowFinishToPlayGameServices()
+	{
+		GameController game = Level();
+		game.GameStart();
+		Engine.Run(120.1f);
+		Send(EventTypes.COIN);
+		Assert.Contains("YOUR_ACHIEVEMENT_ID", PlayGameServices.unlocked);
+		Assert.Empty(AGSAchievementsClient.progress);
+	}
+
+	[Fact]
 	public void PhaseNeedsAllItsLevelsAndOneJumpNeedsNoLanding()
 	{
 		Engine.AddScene("Level1-1-2", Scenes.Level);
