@@ -153,8 +153,8 @@ public class PlayerControllerGDC : MonoBehaviour {
 				
 				Vector3 center = Vector3.Lerp(startPosition, endPosition, 0.5f);
 				
-				Vector3 forwards = new Vector3(endPosition.x - startPosition.x, 0, endPosition.y - startPosition.y);
-				Vector3 leftwards = new Vector3(-1*forwards.y, 0, forwards.x);
+				Vector3 forwards = new Vector3(endPosition.x - startPosition.x, endPosition.y - startPosition.y, 0);
+				Vector3 leftwards = new Vector3(-1*forwards.y, forwards.x, 0);
 
 				Vector3 vert1 = startPosition + (leftwards.normalized * tailRadius * 0.5f) - center;
 				Vector3 vert2 = lastTopPoint - center;
@@ -219,6 +219,8 @@ public class PlayerControllerGDC : MonoBehaviour {
 					LeanTween.scale(sphere, new Vector3(0, 0, 0), tailLifespan - i*decayRatio);
 					// Destroy said sphere upon its lifespan.
 					Destroy(sphere, tailLifespan - i*decayRatio);
+					// The sphere's own material copy goes with it.
+					Destroy(sphere.renderer.material, tailLifespan - i*decayRatio);
 
 					// Finished with this sphere. Get rid of it for the next update.
 				}
@@ -226,8 +228,9 @@ public class PlayerControllerGDC : MonoBehaviour {
 		}
 		else
 		{
-			// The first frame only records lastPosition.
+			// The first frame, and one after a wrap or portal, only records where the tail starts.
 			firstDraw = true;
+			lastTopPoint = lastBottomPoint = this.gameObject.transform.position;
 		}
 
 		// Updated every frame, including skipped ones, so the next distance check is against this
@@ -523,5 +526,6 @@ public class PlayerControllerGDC : MonoBehaviour {
 		segment.layer = LayerMask.NameToLayer("Ambient");
 
 		Destroy(segment, lifespan);
+		Destroy(mesh, lifespan);
 	}
 }

@@ -193,12 +193,20 @@ public class PlayerTests : GameTest
 	{
 		Level();
 		Scenes.player.useQuad = useQuad;
+		Jump();
 		Engine.Run(0.05f);
 		GameObject[] tail = Engine.objects.FindAll(go => go.name == part).ToArray();
 		Assert.NotEmpty(tail);
 		Assert.All(tail, go => Assert.Equal(LayerMask.NameToLayer("Ambient"), go.layer));
-		Assert.Equal(useQuad ? 4 : 0, tail[0].GetComponent<MeshFilter>().mesh.vertices?.Length ?? 0);
-		if (!useQuad)
+		Mesh mesh = tail.Last().GetComponent<MeshFilter>().mesh;
+		Assert.Equal(useQuad ? 4 : 0, mesh.vertices?.Length ?? 0);
+		Object asset = useQuad ? mesh : tail[0].renderer.material;
+		if (useQuad)
+		{
+			Vector3 width = mesh.vertices[0] - mesh.vertices[2];
+			Assert.Equal(Scenes.player.tailRadius, new Vector3(width.x, width.y, 0f).magnitude, 3);
+		}
+		else
 		{
 			Assert.Equal(10f, tail[0].transform.position.z);
 			Assert.False(tail[0].collider.enabled);
@@ -206,6 +214,7 @@ public class PlayerTests : GameTest
 		}
 		Engine.Run(0.2f);
 		Assert.All(tail, go => Assert.True(go == null));
+		Assert.True(asset == null);
 	}
 
 	[Fact]

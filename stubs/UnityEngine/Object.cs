@@ -35,7 +35,7 @@ namespace UnityEngine
 		// After t seconds of scaled time.
 		public static void Destroy(Object obj, float t)
 		{
-			Engine.destroys.Add(new Engine.PendingDestroy { target = (GameObject)obj, time = t, frame = Engine.frame });
+			Engine.destroys.Add(new Engine.PendingDestroy { target = obj, time = t, frame = Engine.frame });
 		}
 
 		public static void DontDestroyOnLoad(Object target)
