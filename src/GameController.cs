@@ -127,7 +127,7 @@ public class GameController : MonoBehaviour {
 
 			if (deltaTotal > deltaMax){
 				currentTime = currentTime + deltaTotal;
-				deltaTotal = deltaTotal - deltaMax; 
+				deltaTotal = 0; 
 
 				UpdateTimerText();
 			}

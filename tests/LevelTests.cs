@@ -86,6 +86,8 @@ public class LevelTests : GameTest
 		Engine.Run(1f);
 		Assert.Equal("3", game.timeLabel.text);
 		Assert.Equal(0f, game.timeLabel.color.g);
+		Engine.Run(57f);
+		Assert.Equal("60", game.timeLabel.text);
 	}
 
 	[Fact]
@@ -253,7 +255,7 @@ public class LevelTests : GameTest
 		AchievementManager.Instance.amazon = true;
 		GameController game = Level();
 		game.GameStart();
-		Engine.Run(120.1f);
+		Engine.Run(121.1f);
 		Send(EventTypes.COIN);
 		// The third id is the slow finish.
 		Assert.Equal(3, AGSAchievementsClient.progress.Count);
@@ -268,7 +270,7 @@ public class LevelTests : GameTest
 	{
 		GameController game = Level();
 		game.GameStart();
-		Engine.Run(120.1f);
+		Engine.Run(121.1f);
 		Send(EventTypes.COIN);
 		Assert.Contains("YOUR_ACHIEVEMENT_ID", PlayGameServices.unlocked);
 		Assert.Empty(AGSAchievementsClient.progress);
