@@ -112,7 +112,7 @@ public class GameController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The Android back button arrives as Escape.
-		if (Input.GetKey(KeyCode.Escape)){
+		if (Input.GetKeyDown(KeyCode.Escape)){
 			GameState.Instance.ResetGameState();
 			LeanTween.dispatchEvent((int)EventTypes.RESET);
 			Time.timeScale = 1.0f;

@@ -179,7 +179,7 @@ public class SequenceCoinController : MonoBehaviour {
 	IEnumerator ShowGreenFlare(float waitTime) {
 		yield return new WaitForSeconds (waitTime);
 		
-		SoundManager.PlaySFX("redstar");
+		SoundManager.PlaySFX("greenstar");
 		
 		GameObject greenFlare = Instantiate(greenFlarePrefab) as GameObject;
 		Vector3 greenFlarePos = gameObject.transform.position;
