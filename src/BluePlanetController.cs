@@ -10,7 +10,7 @@ public class BluePlanetController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		rigidbody.angularVelocity = new Vector3(0, 0, spinVelocity*direction);
-		Vector3 position = (Vector3)gameObject.transform.position;
+		Vector3 position = gameObject.transform.position;
 		position.z = 0;
 		gameObject.transform.position = position;
 

@@ -16,7 +16,7 @@ public class CoinController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Vector3 position = (Vector3)gameObject.transform.position;
+		Vector3 position = gameObject.transform.position;
 		position.z = 0;
 		gameObject.transform.position = position;
 
@@ -54,12 +54,12 @@ public class CoinController : MonoBehaviour {
 		collider.isTrigger = false;
 
 		GameObject coinExplode = Instantiate(coinExplosion) as GameObject;
-		Vector3 coinzPosition = (Vector3)gameObject.transform.position;
+		Vector3 coinzPosition = gameObject.transform.position;
 		coinzPosition.z = 10;
 		coinExplode.transform.position = coinzPosition;
 
 		GameObject coinClouds = Instantiate(coinCloud) as GameObject;
-		Vector3 coinPosition = (Vector3)gameObject.transform.position;
+		Vector3 coinPosition = gameObject.transform.position;
 		coinPosition.z = 10;
 		coinClouds.transform.position = coinPosition;
 
