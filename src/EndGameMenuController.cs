@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the end menu when LeanTween event 8 (level completed) or event 9 (level failed) arrives.
+/// Shows the end menu when LEVELCOMPLETE or LEVELFAILED arrives.
 /// </summary>
 public class EndGameMenuController : MonoBehaviour {
 	public GameObject homeButton;
@@ -14,8 +14,8 @@ public class EndGameMenuController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		LeanTween.addListener(gameObject, 8, LevelCompleted);
-		LeanTween.addListener(gameObject, 9, LevelFailed);
+		LeanTween.addListener(gameObject, (int)EventTypes.LEVELCOMPLETE, LevelCompleted);
+		LeanTween.addListener(gameObject, (int)EventTypes.LEVELFAILED, LevelFailed);
 		
 		// Until the level ends, the buttons can't be clicked and every item is parked at z =
 		// -1001.

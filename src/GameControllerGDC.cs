@@ -36,10 +36,10 @@ public class GameControllerGDC : MonoBehaviour {
 	public void CaptureCoin(LTEvent e) {
 		coinsCaptured++;
 		
-		// Because the test is >=, every capture past the total sends event 8 again, and with zero
-		// coins the first capture sends it.
+		// Because the test is >=, every capture past the total sends LEVELCOMPLETE again, and with
+		// zero coins the first capture sends it.
 		if(coinsCaptured >= numCoins) {
-			LeanTween.dispatchEvent(8);
+			LeanTween.dispatchEvent((int)EventTypes.LEVELCOMPLETE);
 		}
 	}
 }

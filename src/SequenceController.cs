@@ -131,8 +131,8 @@ public class SequenceController : MonoBehaviour {
 	
 	public void Finish() {
 		for(int i=0; i<coins.Length; i++) {
-			// Sends event 2 once per coin, for example three times for a three-coin run.
-			LeanTween.dispatchEvent(2);
+			// Sends COIN once per coin, for example three times for a three-coin run.
+			LeanTween.dispatchEvent((int)EventTypes.COIN);
 		}
 		Debug.Log("You got all the sequenced coins.");
 	}
