@@ -54,9 +54,9 @@ public class CoinController : MonoBehaviour {
 		collider.isTrigger = false;
 
 		GameObject coinExplode = Instantiate(coinExplosion) as GameObject;
-		Vector3 coinzPosition = gameObject.transform.position;
-		coinzPosition.z = 10;
-		coinExplode.transform.position = coinzPosition;
+		Vector3 explosionPosition = gameObject.transform.position;
+		explosionPosition.z = 10;
+		coinExplode.transform.position = explosionPosition;
 
 		GameObject coinClouds = Instantiate(coinCloud) as GameObject;
 		Vector3 coinPosition = gameObject.transform.position;

@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour {
 	private int currentJumps;
 
 	private bool isFirstFall = true;
-	private bool isResetting;
+	private bool isAlertOpen;
 
 	// Use this for initialization
 	void Start () {
@@ -353,9 +353,9 @@ public class GameController : MonoBehaviour {
 	public IEnumerator OpenFirstReview(){
 		yield return new WaitForSeconds(2.0f);
 
-		// isResetting blocks a second alert while one is open; alertButtonClicked clears it.
-		if (!isResetting){
-			isResetting = true;
+		// isAlertOpen blocks a second alert while one is open; alertButtonClicked clears it.
+		if (!isAlertOpen){
+			isAlertOpen = true;
 			EtceteraAndroid.showAlert("Are you having fun?", "Hi! If you are enjoying Orbb, please consider helping us out and submit a review! Thanks! -Ixvatec and Jalmetec", "No Thanks", "OK");
 		}
 	}
@@ -363,8 +363,8 @@ public class GameController : MonoBehaviour {
 	public IEnumerator OpenSecondReview(){
 		yield return new WaitForSeconds(2.0f);
 
-		if (!isResetting){
-			isResetting = true;
+		if (!isAlertOpen){
+			isAlertOpen = true;
 			EtceteraAndroid.showAlert("Still having fun?", "Hi! If you are still enjoying Orbb, please consider helping us out and submit a review! Thanks! -Ixvatec and Jalmetec", "Don't Ask Again", "OK");
 		}
 	}
@@ -400,7 +400,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	void alertButtonClicked(string text){
-		isResetting = false;
+		isAlertOpen = false;
 		// Must match the "OK" button label; only that button sets DidReview, which stops the
 		// second ask.
 		if (text.Equals("OK")){
