@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 7: a level played through GameController.
+// A level played through GameController.
 public class LevelTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8 to 12: the ball, stars, sequences, hazards and the event-driven menus.
+// The ball, stars, sequences, hazards and the event-driven menus.
 public class PlayerTests : GameTest
 {
 	static PauseMenuController pauseMenu;

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 to 17: sound settings, the progress store, the end screen, fades and the level order.
+// Sound settings, the progress store, the end screen, fades and the level order.
 public class ProgressTests : GameTest
 {
 	[Fact]

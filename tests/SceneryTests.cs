@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 to 22: cameras, scenery, layout helpers, the Twitter link and the UI test objects.
+// Cameras, scenery, layout helpers, the Twitter link and the UI test objects.
 public class SceneryTests : GameTest
 {
 	[Fact]
